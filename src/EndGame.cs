@@ -1,0 +1,27 @@
+using System;using Boo.Lang;using Boo.Lang.Runtime;using UnityEngine;[Serializable]
+public class EndGame : MonoBehaviour
+{
+	public Renderer child;
+
+	public virtual void Start()
+	{
+		// GameParams survives scene loads, so the picture chosen in the menu is still here; the
+		// null checks cover starting this scene directly.
+		GameParams val = GameParams.instance;
+		if ((UnityEngine.Object)val != (UnityEngine.Object)(object)null && (UnityEngine.Object)(object)child != (UnityEngine.Object)null)
+		{
+			child.material.mainTexture = val.tex;
+		}
+	}
+
+	public virtual void OnGUI()
+	{
+		// The box sits at a fixed 100x50 spot in the top-left corner.
+		GUILayout.BeginArea(new Rect((float)5, (float)5, (float)100, (float)50), "Valio!", GUI.skin.window);
+		if (GUILayout.Button("Dar! Dar!"))
+		{
+			Application.LoadLevel("ChooseLevel");
+		}
+		GUILayout.EndArea();
+	}
+}

@@ -348,7 +348,6 @@ namespace UnityEngine
 			}
 			Object.live.RemoveAll(target => target.dropped);
 			Object.coroutines.RemoveAll(coroutine => coroutine.owner.gameObject.dropped);
-			hovered = null;
 			GameObject[] level = levels[loading]();
 			loading = null;
 			Object.live.AddRange(level);

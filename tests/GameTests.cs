@@ -100,17 +100,18 @@ public class GameTests
 		Program.Do($"hover {mover.x} {mover.y}");
 		Assert.Equal(new Color(0.8f, 0.7f, 0.6f, 0.5f), mover.renderer.material.color);
 		Vector3 from = mover.transform.localPosition;
+		Vector3 to = new Vector3(empty % 3 * 10, 0, empty / 3 * 10);
 		int cell = mover.y * 3 + mover.x;
 		Application.click = true;
 		Assert.True(Application.Frame());
 		Assert.Equal(from, mover.transform.localPosition);
 		Assert.True(Application.Frame());
 		Assert.NotEqual(from, mover.transform.localPosition);
-		Assert.NotEqual(new Vector3(empty % 3 * 10, 0, empty / 3 * 10), mover.transform.localPosition);
+		Assert.NotEqual(to, mover.transform.localPosition);
 		while (Application.Frame())
 		{
 		}
-		Assert.Equal(new Vector3(empty % 3 * 10, 0, empty / 3 * 10), mover.transform.localPosition);
+		Assert.Equal(to, mover.transform.localPosition);
 		Assert.Equal(empty, mover.y * 3 + mover.x);
 		Assert.Equal(cell, EmptyCell(game));
 	}

@@ -20,6 +20,11 @@ public class GameParams : MonoBehaviour
 
 	public virtual void Awake()
 	{
+		// Each menu visit brings a new copy; the older one is destroyed so that only the latest lives on.
+		if ((UnityEngine.Object)instance != (UnityEngine.Object)null)
+		{
+			UnityEngine.Object.Destroy(instance.gameObject);
+		}
 		instance = this;
 		// Kept alive across LoadLevel so the game scene can read the choices.
 		UnityEngine.Object.DontDestroyOnLoad(this);

@@ -66,6 +66,14 @@ namespace UnityEngine
 			kept.Add(((Component)target).gameObject);
 		}
 
+		public static void Destroy(Object target)
+		{
+			GameObject owner = (GameObject)target;
+			owner.dropped = true;
+			live.Remove(owner);
+			kept.Remove(owner);
+		}
+
 		internal static void Send(GameObject target, string method)
 		{
 			foreach (MonoBehaviour behaviour in target.components.OfType<MonoBehaviour>())

@@ -142,6 +142,7 @@ public class GameTests
 		NewGame(3);
 		Assert.Contains("== Meniu ==", Program.Do("press Jo."));
 		Assert.Empty(Tiles());
+		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(GameParams)));
 		Program.Do("choose 1 0");
 		Program.Do("press Gerai!");
 		Assert.Equal(3, Tiles().Length);
@@ -176,7 +177,7 @@ public class GameTests
 	public void LevelsStartedWithoutGameParamsKeepTheirOwnSettings()
 	{
 		Program.Start();
-		GameParams.instance = null;
+		UnityEngine.Object.Destroy(GameParams.instance.gameObject);
 		Application.LoadLevel("GameLevel");
 		while (Application.Frame())
 		{

@@ -350,11 +350,10 @@ namespace UnityEngine
 			{
 				return Object.coroutines.Count > 0;
 			}
-			foreach (GameObject target in Object.live.Where(target => !Object.kept.Contains(target)))
+			foreach (GameObject target in Object.live.Where(target => !Object.kept.Contains(target)).ToList())
 			{
-				target.dropped = true;
+				Object.Destroy(target);
 			}
-			Object.live.RemoveAll(target => target.dropped);
 			Object.coroutines.RemoveAll(coroutine => coroutine.owner.gameObject.dropped);
 			GameObject[] level = levels[loading]();
 			loading = null;

@@ -1,4 +1,7 @@
-using System;using Boo.Lang;using Boo.Lang.Runtime;using UnityEngine;[Serializable]
+using System;
+using UnityEngine;
+
+[Serializable]
 public class Game : MonoBehaviour
 {
 	public static Game instance;

@@ -1,4 +1,8 @@
-using System;using System.Collections;using Boo.Lang;using Boo.Lang.Runtime;using UnityEngine;[Serializable]
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
 public class Piece : MonoBehaviour
 {
 	public int x;

@@ -11,7 +11,7 @@ public class EndGame : MonoBehaviour
 		// GameParams survives scene loads, so the picture chosen in the menu is still here; the
 		// null checks cover starting this scene directly.
 		GameParams val = GameParams.instance;
-		if ((UnityEngine.Object)val != (UnityEngine.Object)(object)null && (UnityEngine.Object)(object)child != (UnityEngine.Object)null)
+		if (val != null && child != null)
 		{
 			child.material.mainTexture = val.tex;
 		}

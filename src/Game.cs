@@ -34,7 +34,7 @@ public class Game : MonoBehaviour
 		int num3;
 		// Without GameParams, the inspector or default size (3x3) is kept and the camera stays
 		// where it is.
-		if ((UnityEngine.Object)val != (UnityEngine.Object)(object)null)
+		if (val != null)
 		{
 			sizeX = val.sizeX;
 			sizeY = val.sizeY;
@@ -77,7 +77,7 @@ public class Game : MonoBehaviour
 			int[] array2 = field;
 			array2[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(array2, checked(num3 * sizeX + num2))] = 1;
 			GameObject obj = (GameObject)UnityEngine.Object.Instantiate(piece);
-			if ((UnityEngine.Object)texture != (UnityEngine.Object)(object)null)
+			if (texture != null)
 			{
 				obj.renderer.material.mainTexture = texture;
 			}

@@ -24,7 +24,7 @@ public class GameParams : MonoBehaviour
 	public virtual void Awake()
 	{
 		// Each menu visit brings a new copy; the older one is destroyed so that only the latest lives on.
-		if ((UnityEngine.Object)instance != (UnityEngine.Object)null)
+		if (instance != null)
 		{
 			UnityEngine.Object.Destroy(instance.gameObject);
 		}

@@ -42,18 +42,18 @@ public class Game : MonoBehaviour
 			// Tiles are 10 units apart, so the grid centre is (size - 1) * 5. For example, 3
 			// columns give x = 10.
 			float num4 = (float)(sizeX * 5) - 5f;
-			Vector3 localPosition = ((Component)this).camera.transform.localPosition;
+			Vector3 localPosition = camera.transform.localPosition;
 			localPosition.x = num4;
-			((Component)this).camera.transform.localPosition = localPosition;
+			camera.transform.localPosition = localPosition;
 			float num5 = (float)(sizeY * 5) - 5f;
-			Vector3 localPosition2 = ((Component)this).camera.transform.localPosition;
+			Vector3 localPosition2 = camera.transform.localPosition;
 			localPosition2.z = num5;
-			((Component)this).camera.transform.localPosition = localPosition2;
+			camera.transform.localPosition = localPosition2;
 			// Height grows with the width; 3 columns put the camera at y = 30.
 			float num6 = (float)(sizeX * 10);
-			Vector3 localPosition3 = ((Component)this).camera.transform.localPosition;
+			Vector3 localPosition3 = camera.transform.localPosition;
 			localPosition3.y = num6;
-			((Component)this).camera.transform.localPosition = localPosition3;
+			camera.transform.localPosition = localPosition3;
 		}
 		field = new int[checked(sizeX * sizeY)];
 		// One tile fewer than cells, so exactly one cell stays empty.

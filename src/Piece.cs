@@ -34,7 +34,7 @@ public class Piece : MonoBehaviour
 		y = yy;
 		origX = xx;
 		origY = yy;
-		Material material = ((Component)this).renderer.material;
+		Material material = renderer.material;
 		Game instance = Game.instance;
 		float num = 1f / (float)instance.sizeX;
 		float num2 = 1f / (float)instance.sizeY;
@@ -42,7 +42,7 @@ public class Piece : MonoBehaviour
 		// it samples from 1/3 back to 0.
 		material.mainTextureOffset = checked(new Vector2((float)(x + 1) * num, (float)(y + 1) * num2));
 		material.mainTextureScale = new Vector2(num * -1, num2 * -1);
-		((Component)this).transform.localPosition = new Vector3((float)x * 10f, (float)0, (float)y * 10f);
+		transform.localPosition = new Vector3((float)x * 10f, (float)0, (float)y * 10f);
 	}
 
 	/// <summary>
@@ -162,7 +162,7 @@ public class Piece : MonoBehaviour
 		y = yy;
 		if (updatePos)
 		{
-			((Component)this).transform.localPosition = new Vector3((float)x * 10f, (float)0, (float)y * 10f);
+			transform.localPosition = new Vector3((float)x * 10f, (float)0, (float)y * 10f);
 		}
 		if (!instance.IsEmpty(x, y))
 		{
@@ -194,12 +194,12 @@ public class Piece : MonoBehaviour
 		int num = piece.FindMoveDir();
 		// Highlights tiles that can move and greys the rest.
 		Color color = ((num >= 0) ? new Color(0.8f, 0.7f, 0.6f, 0.5f) : Color.gray);
-		((Component)this).renderer.material.color = color;
+		renderer.material.color = color;
 	}
 
 	public virtual void OnMouseExit()
 	{
-		((Component)this).renderer.material.color = Color.gray;
+		renderer.material.color = Color.gray;
 	}
 
 	public virtual IEnumerator AnimatedMove(int dir)
@@ -219,11 +219,11 @@ public class Piece : MonoBehaviour
 		{
 			float step = Time.deltaTime;
 			float p = Mathf.SmoothStep(0f, 1f, t / lerpTime);
-			((Component)this).transform.localPosition = Vector3.Lerp(fromPos, toPos, p);
+			transform.localPosition = Vector3.Lerp(fromPos, toPos, p);
 			t += step;
 			yield return null;
 		}
-		((Component)this).transform.localPosition = toPos;
+		transform.localPosition = toPos;
 		// Checks for a win only after the slide finishes, so the last move is seen before the win
 		// screen.
 		if (Game.instance.CheckWin())

@@ -90,10 +90,9 @@ public class Game : MonoBehaviour
 
 	public virtual void Start()
 	{
-		Game game = this;
 		// Runs in Start so that every tile created in Awake is found.
 		pieces = (Piece[])UnityEngine.Object.FindObjectsOfType(typeof(Piece));
-		game.Shuffle();
+		Shuffle();
 	}
 
 	public virtual bool IsEmpty(int x, int y)
@@ -137,10 +136,9 @@ public class Game : MonoBehaviour
 
 	public virtual void Shuffle()
 	{
-		Game game = this;
 		int num = 0;
 		// Makes at least 100 outer rounds, and keeps going while the board still looks solved.
-		while (num < 100 || game.CheckWin())
+		while (num < 100 || CheckWin())
 		{
 			int num2 = 0;
 			checked

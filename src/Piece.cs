@@ -88,20 +88,19 @@ public class Piece : MonoBehaviour
 	/// </summary>
 	public virtual int FindMoveDir()
 	{
-		Piece piece = this;
-		if (piece.CanMove(0))
+		if (CanMove(0))
 		{
 			return 0;
 		}
-		if (piece.CanMove(1))
+		if (CanMove(1))
 		{
 			return 1;
 		}
-		if (piece.CanMove(2))
+		if (CanMove(2))
 		{
 			return 2;
 		}
-		if (piece.CanMove(3))
+		if (CanMove(3))
 		{
 			return 3;
 		}
@@ -111,7 +110,6 @@ public class Piece : MonoBehaviour
 
 	public virtual bool TryMove(int dir)
 	{
-		Piece piece = this;
 		Game instance = Game.instance;
 		int num = DirToX(dir);
 		int num2 = DirToY(dir);
@@ -119,7 +117,7 @@ public class Piece : MonoBehaviour
 		{
 			checked
 			{
-				piece.MoveInto(x + num, y + num2, true);
+				MoveInto(x + num, y + num2, true);
 			}
 			return true;
 		}
@@ -128,20 +126,19 @@ public class Piece : MonoBehaviour
 
 	public virtual bool TryMove()
 	{
-		Piece piece = this;
-		if (piece.TryMove(0))
+		if (TryMove(0))
 		{
 			return true;
 		}
-		if (piece.TryMove(1))
+		if (TryMove(1))
 		{
 			return true;
 		}
-		if (piece.TryMove(2))
+		if (TryMove(2))
 		{
 			return true;
 		}
-		if (piece.TryMove(3))
+		if (TryMove(3))
 		{
 			return true;
 		}
@@ -173,8 +170,7 @@ public class Piece : MonoBehaviour
 
 	public virtual int OnMouseDown()
 	{
-		Piece piece = this;
-		int num = piece.FindMoveDir();
+		int num = FindMoveDir();
 		int result = 0;
 		if (num < 0)
 		{
@@ -183,15 +179,14 @@ public class Piece : MonoBehaviour
 		else
 		{
 			// Starts the move only; the grid changes at once, inside AnimatedMove.
-			piece.StartCoroutine(piece.AnimatedMove(num));
+			StartCoroutine(AnimatedMove(num));
 		}
 		return result;
 	}
 
 	public virtual void OnMouseOver()
 	{
-		Piece piece = this;
-		int num = piece.FindMoveDir();
+		int num = FindMoveDir();
 		// Highlights tiles that can move and greys the rest.
 		Color color = ((num >= 0) ? new Color(0.8f, 0.7f, 0.6f, 0.5f) : Color.gray);
 		renderer.material.color = color;

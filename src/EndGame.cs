@@ -10,10 +10,10 @@ public class EndGame : MonoBehaviour
 	{
 		// GameParams survives scene loads, so the picture chosen in the menu is still here; the
 		// null checks cover starting this scene directly.
-		GameParams val = GameParams.instance;
-		if (val != null && child != null)
+		GameParams gameParams = GameParams.instance;
+		if (gameParams != null && child != null)
 		{
-			child.material.mainTexture = val.tex;
+			child.material.mainTexture = gameParams.tex;
 		}
 	}
 

@@ -27,64 +27,64 @@ public class Game : MonoBehaviour
 		// Set before any Piece.Place call, because Place reads Game.instance for the grid size.
 		instance = this;
 		Texture texture = null;
-		GameParams val = GameParams.instance;
-		int num;
-		bool flag;
-		int num2;
-		int num3;
+		GameParams gameParams = GameParams.instance;
+		int i;
+		bool found;
+		int x;
+		int y;
 		// Without GameParams, the inspector or default size (3x3) is kept and the camera stays
 		// where it is.
-		if (val != null)
+		if (gameParams != null)
 		{
-			sizeX = val.sizeX;
-			sizeY = val.sizeY;
-			texture = val.tex;
+			sizeX = gameParams.sizeX;
+			sizeY = gameParams.sizeY;
+			texture = gameParams.tex;
 			// Tiles are 10 units apart, so the grid centre is (size - 1) * 5. For example, 3
 			// columns give x = 10.
-			float num4 = (float)(sizeX * 5) - 5f;
+			float centreX = (float)(sizeX * 5) - 5f;
 			Vector3 localPosition = camera.transform.localPosition;
-			localPosition.x = num4;
+			localPosition.x = centreX;
 			camera.transform.localPosition = localPosition;
-			float num5 = (float)(sizeY * 5) - 5f;
+			float centreZ = (float)(sizeY * 5) - 5f;
 			Vector3 localPosition2 = camera.transform.localPosition;
-			localPosition2.z = num5;
+			localPosition2.z = centreZ;
 			camera.transform.localPosition = localPosition2;
 			// Height grows with the width; 3 columns put the camera at y = 30.
-			float num6 = (float)(sizeX * 10);
+			float height = (float)(sizeX * 10);
 			Vector3 localPosition3 = camera.transform.localPosition;
-			localPosition3.y = num6;
+			localPosition3.y = height;
 			camera.transform.localPosition = localPosition3;
 		}
 		field = new int[checked(sizeX * sizeY)];
 		// One tile fewer than cells, so exactly one cell stays empty.
-		for (num = 0; num < checked(sizeX * sizeY - 1); num = checked(num + 1))
+		for (i = 0; i < checked(sizeX * sizeY - 1); i = checked(i + 1))
 		{
-			flag = false;
-			num2 = 0;
-			num3 = 0;
+			found = false;
+			x = 0;
+			y = 0;
 			// Keeps drawing random cells until it hits a free one. It always ends, because at
 			// least one cell is still free.
-			while (!flag)
+			while (!found)
 			{
-				num2 = UnityEngine.Random.Range(0, sizeX);
-				num3 = UnityEngine.Random.Range(0, sizeY);
+				x = UnityEngine.Random.Range(0, sizeX);
+				y = UnityEngine.Random.Range(0, sizeY);
 				int[] array = field;
-				if (array[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(array, checked(num3 * sizeX + num2))] == 0)
+				if (array[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(array, checked(y * sizeX + x))] == 0)
 				{
-					flag = true;
+					found = true;
 				}
 			}
 			int[] array2 = field;
-			array2[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(array2, checked(num3 * sizeX + num2))] = 1;
-			GameObject obj = (GameObject)UnityEngine.Object.Instantiate(piece);
+			array2[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(array2, checked(y * sizeX + x))] = 1;
+			GameObject tileObject = (GameObject)UnityEngine.Object.Instantiate(piece);
 			if (texture != null)
 			{
-				obj.renderer.material.mainTexture = texture;
+				tileObject.renderer.material.mainTexture = texture;
 			}
-			Piece obj2 = (Piece)obj.GetComponent(typeof(Piece));
+			Piece tile = (Piece)tileObject.GetComponent(typeof(Piece));
 			// The random cell becomes the tile's home, so the empty cell of the solved picture is
 			// random too.
-			obj2.Place(num2, num3);
+			tile.Place(x, y);
 		}
 	}
 
@@ -114,40 +114,40 @@ public class Game : MonoBehaviour
 			return false;
 		}
 		int[] array = field;
-		int num = array[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(array, checked(y * sizeX + x))];
-		return num == 0;
+		int cell = array[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(array, checked(y * sizeX + x))];
+		return cell == 0;
 	}
 
 	public virtual void SetEmpty(int x, int y, bool empty)
 	{
 		int[] array = field;
-		int num = Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(array, checked(y * sizeX + x));
-		int num2;
+		int index = Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(array, checked(y * sizeX + x));
+		int value;
 		if (empty)
 		{
-			num2 = 0;
+			value = 0;
 		}
 		else
 		{
-			num2 = 1;
+			value = 1;
 		}
-		array[num] = num2;
+		array[index] = value;
 	}
 
 	public virtual void Shuffle()
 	{
-		int num = 0;
+		int rounds = 0;
 		// Makes at least 100 outer rounds, and keeps going while the board still looks solved.
-		while (num < 100 || CheckWin())
+		while (rounds < 100 || CheckWin())
 		{
-			int num2 = 0;
+			int tries = 0;
 			checked
 			{
 				// Gives up to 100 random tile and direction attempts per round. A round with no
 				// successful move still counts.
 				while (true)
 				{
-					if (!(num2 < 100))
+					if (!(tries < 100))
 					{
 						break;
 					}
@@ -156,9 +156,9 @@ public class Game : MonoBehaviour
 					{
 						break;
 					}
-					num2++;
+					tries++;
 				}
-				num++;
+				rounds++;
 			}
 		}
 	}
@@ -171,12 +171,12 @@ public class Game : MonoBehaviour
 			// Solved only when every tile is on its home cell. The empty cell follows from that.
 			for (int i = 0; i < array.Length; i++)
 			{
-				Piece obj = array[i];
-				if (!(obj.x == obj.origX))
+				Piece tile = array[i];
+				if (!(tile.x == tile.origX))
 				{
 					return false;
 				}
-				if (!(obj.y == obj.origY))
+				if (!(tile.y == tile.origY))
 				{
 					return false;
 				}

@@ -19,9 +19,9 @@ public class LevelChooser : MonoBehaviour
 	public virtual void OnGUI()
 	{
 		// Centres the 400x280 menu; small screens give negative offsets.
-		int num = (Screen.width - 400) / 2;
-		int num2 = (Screen.height - 280) / 2;
-		GUILayout.BeginArea(new Rect((float)num, (float)num2, (float)400, (float)280), "Meniu", GUI.skin.window);
+		int left = (Screen.width - 400) / 2;
+		int top = (Screen.height - 280) / 2;
+		GUILayout.BeginArea(new Rect((float)left, (float)top, (float)400, (float)280), "Meniu", GUI.skin.window);
 		GUILayout.Label("Kuris lygis?");
 		index = GUILayout.SelectionGrid(index, levels, 3, GUILayout.Height((float)100));
 		GUILayout.Label("Kaip sunku?");

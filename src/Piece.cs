@@ -36,12 +36,12 @@ public class Piece : MonoBehaviour
 		origY = yy;
 		Material material = renderer.material;
 		Game instance = Game.instance;
-		float num = 1f / (float)instance.sizeX;
-		float num2 = 1f / (float)instance.sizeY;
+		float cellWidth = 1f / (float)instance.sizeX;
+		float cellHeight = 1f / (float)instance.sizeY;
 		// Offset (x + 1) / size paired with a negative scale flips the crop. For sizeX 3 and x 0,
 		// it samples from 1/3 back to 0.
-		material.mainTextureOffset = checked(new Vector2((float)(x + 1) * num, (float)(y + 1) * num2));
-		material.mainTextureScale = new Vector2(num * -1, num2 * -1);
+		material.mainTextureOffset = checked(new Vector2((float)(x + 1) * cellWidth, (float)(y + 1) * cellHeight));
+		material.mainTextureScale = new Vector2(cellWidth * -1, cellHeight * -1);
 		transform.localPosition = new Vector3((float)x * 10f, (float)0, (float)y * 10f);
 	}
 
@@ -77,9 +77,9 @@ public class Piece : MonoBehaviour
 	public virtual bool CanMove(int dir)
 	{
 		Game instance = Game.instance;
-		int num = DirToX(dir);
-		int num2 = DirToY(dir);
-		return checked(instance.IsEmpty(x + num, y + num2));
+		int dx = DirToX(dir);
+		int dy = DirToY(dir);
+		return checked(instance.IsEmpty(x + dx, y + dy));
 	}
 
 	/// <summary>
@@ -111,13 +111,13 @@ public class Piece : MonoBehaviour
 	public virtual bool TryMove(int dir)
 	{
 		Game instance = Game.instance;
-		int num = DirToX(dir);
-		int num2 = DirToY(dir);
-		if (checked(instance.IsEmpty(x + num, y + num2)))
+		int dx = DirToX(dir);
+		int dy = DirToY(dir);
+		if (checked(instance.IsEmpty(x + dx, y + dy)))
 		{
 			checked
 			{
-				MoveInto(x + num, y + num2, true);
+				MoveInto(x + dx, y + dy, true);
 			}
 			return true;
 		}
@@ -170,25 +170,25 @@ public class Piece : MonoBehaviour
 
 	public virtual int OnMouseDown()
 	{
-		int num = FindMoveDir();
+		int dir = FindMoveDir();
 		int result = 0;
-		if (num < 0)
+		if (dir < 0)
 		{
 			result = 0;
 		}
 		else
 		{
 			// Starts the move only; the grid changes at once, inside AnimatedMove.
-			StartCoroutine(AnimatedMove(num));
+			StartCoroutine(AnimatedMove(dir));
 		}
 		return result;
 	}
 
 	public virtual void OnMouseOver()
 	{
-		int num = FindMoveDir();
+		int dir = FindMoveDir();
 		// Highlights tiles that can move and greys the rest.
-		Color color = ((num >= 0) ? new Color(0.8f, 0.7f, 0.6f, 0.5f) : Color.gray);
+		Color color = ((dir >= 0) ? new Color(0.8f, 0.7f, 0.6f, 0.5f) : Color.gray);
 		renderer.material.color = color;
 	}
 

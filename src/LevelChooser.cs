@@ -35,12 +35,11 @@ public class LevelChooser : MonoBehaviour
 		if (GUILayout.Button("Gerai!"))
 		{
 			// Relies on a GameParams already living in this scene.
-			GameParams instance = GameParams.instance;
+			GameParams gameParams = GameParams.instance;
 			// Difficulty 0 to 3 maps to a square grid of 2 to 5. For example, the last option
 			// gives 5x5 with 24 tiles.
-			instance.sizeX = checked(unchecked(2 + diff));
-			instance.sizeY = checked(unchecked(2 + diff));
-			GameParams gameParams = instance;
+			gameParams.sizeX = 2 + diff;
+			gameParams.sizeY = 2 + diff;
 			Texture[] array = levels;
 			// index comes from the SelectionGrid, so it stays within levels.
 			gameParams.tex = array[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(array, index)];

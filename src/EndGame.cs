@@ -20,7 +20,7 @@ public class EndGame : MonoBehaviour
 	public virtual void OnGUI()
 	{
 		// The box sits at a fixed 100x50 spot in the top-left corner.
-		GUILayout.BeginArea(new Rect((float)5, (float)5, (float)100, (float)50), "Valio!", GUI.skin.window);
+		GUILayout.BeginArea(new Rect(5, 5, 100, 50), "Valio!", GUI.skin.window);
 		if (GUILayout.Button("Dar! Dar!"))
 		{
 			Application.LoadLevel("ChooseLevel");

@@ -187,7 +187,7 @@ public class Game : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		GUILayout.BeginArea(new Rect((float)5, (float)5, (float)100, (float)50), "Per sunku?", GUI.skin.window);
+		GUILayout.BeginArea(new Rect(5, 5, 100, 50), "Per sunku?", GUI.skin.window);
 		if (GUILayout.Button("Jo."))
 		{
 			Application.LoadLevel("ChooseLevel");

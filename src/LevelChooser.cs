@@ -21,7 +21,7 @@ public class LevelChooser : MonoBehaviour
 		// Centres the 400x280 menu; small screens give negative offsets.
 		int left = (Screen.width - 400) / 2;
 		int top = (Screen.height - 280) / 2;
-		GUILayout.BeginArea(new Rect((float)left, (float)top, (float)400, (float)280), "Meniu", GUI.skin.window);
+		GUILayout.BeginArea(new Rect(left, top, 400, 280), "Meniu", GUI.skin.window);
 		GUILayout.Label("Kuris lygis?");
 		index = GUILayout.SelectionGrid(index, levels, 3, GUILayout.Height((float)100));
 		GUILayout.Label("Kaip sunku?");
